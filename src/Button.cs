@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Callback that receives the button raising the event.
+/// </summary>
+public delegate void ButtonEventHandler(Button button);

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Exercise events carry no arguments.
+/// </summary>
+public delegate void ExerciseEventHandler();

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Callback that receives the level raising the event.
+/// </summary>
+public delegate void LevelEventHandler(Level level);

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Pause events carry no arguments.
+/// </summary>
+public delegate void PauseEventHandler();
