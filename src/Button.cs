@@ -4,3 +4,57 @@ using UnityEngine;
 /// Callback that receives the button raising the event.
 /// </summary>
 public delegate void ButtonEventHandler(Button button);
+
+/// <summary>
+/// A labelled button at a rectangle in screen pixels from the bottom left, or the message box
+/// across the screen. A left click inside it while it is shown raises Click; a button shown in this
+/// frame is not yet under that click.
+/// </summary>
+public class Button : MonoBehaviour
+{
+	[HideInInspector]
+	public bool Checked;
+
+	public event ButtonEventHandler Click;
+
+	private bool m_Visible;
+	private Rect m_Rect;
+	private Texture2D m_Background;
+	private float m_ShownTime;
+
+	public void Show(string text, Rect rect)
+	{
+		m_Visible = true;
+		m_Rect = rect;
+		m_Background = null;
+		m_ShownTime = Time.time;
+		Debug.Log("Button: " + text);
+	}
+
+	public void Show(string message, Texture2D background)
+	{
+		Show(message, new Rect(0, 0, Screen.width, Screen.height));
+		m_Background = background;
+	}
+
+	public void Hide()
+	{
+		m_Visible = false;
+	}
+
+	void Update()
+	{
+		if (m_Visible && Time.time > m_ShownTime && Input.GetMouseButtonDown(0) && m_Rect.Contains(Input.mousePosition))
+		{
+			OnClick();
+		}
+	}
+
+	private void OnClick()
+	{
+		if (Click != null)
+		{
+			Click(this);
+		}
+	}
+}

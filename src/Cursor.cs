@@ -1,9 +1,5 @@
 using UnityEngine;
 
-public delegate void CursorEventHandler(Cursor cursor);
-
-public enum TandemState { None, Waiting, Engaged };
-
 /// <summary>
 /// Screen-space cursor driven by a tracked hand; runs a timed hover on a target and raises
 /// HoverComplete or HoverCanceled when it ends.

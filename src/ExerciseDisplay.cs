@@ -37,8 +37,7 @@ public class ExerciseDisplay : MonoBehaviour
 	
 	public void Show(bool visible)
 	{
-		// Always deactivates, whatever visible is.
-		gameObject.SetActive(false);
+		gameObject.SetActive(visible);
 	}
 	
 	public void ShowGood()

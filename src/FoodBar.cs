@@ -162,12 +162,9 @@ public class FoodBar : MonoBehaviour {
         return false;
     }
 
-    /// <summary>
-    /// Reports 2 even though this bar only ever holds one food.
-    /// </summary>
     public int FoodCapacity {
         get {
-            return 2;
+            return 1;
         }
     }
 

@@ -567,13 +567,13 @@ public class LevelManager : MonoBehaviour
             Vector3 leftHand = Vector3.zero;
             Vector3 rightHand = Vector3.zero;
             Vector3 hip = data.SkeletonPositions[NuiSkeletonPosition.HipCenter].Vector3;
-            if (data.eSkeletonPositionTrackingState[NuiSkeletonPosition.ShoulderRight] != NuiJointTrackingState.NotTracked &&
-                data.eSkeletonPositionTrackingState[NuiSkeletonPosition.HandRight] != NuiJointTrackingState.NotTracked)
+            if (data.eSkeletonPositionTrackingState[NuiSkeletonPosition.ShoulderRight] != NuiSkeletonPositionTrackingState.NotTracked &&
+                data.eSkeletonPositionTrackingState[NuiSkeletonPosition.HandRight] != NuiSkeletonPositionTrackingState.NotTracked)
             {
                 rightHand = data.SkeletonPositions[NuiSkeletonPosition.HandRight].Vector3;
             }
-            if (data.eSkeletonPositionTrackingState[NuiSkeletonPosition.ShoulderLeft] != NuiJointTrackingState.NotTracked &&
-                data.eSkeletonPositionTrackingState[NuiSkeletonPosition.HandLeft] != NuiJointTrackingState.NotTracked)
+            if (data.eSkeletonPositionTrackingState[NuiSkeletonPosition.ShoulderLeft] != NuiSkeletonPositionTrackingState.NotTracked &&
+                data.eSkeletonPositionTrackingState[NuiSkeletonPosition.HandLeft] != NuiSkeletonPositionTrackingState.NotTracked)
             {
                 leftHand = data.SkeletonPositions[NuiSkeletonPosition.HandLeft].Vector3;
             }

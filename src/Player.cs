@@ -438,7 +438,7 @@ public class Player : MonoBehaviour
 		m_Hits = Physics.RaycastAll(ray);
 
 		// Fix cursor state if it's clobbered above
-		if(Cursor.CursorState == CursorState.Idle || Cursor.CursorState == CursorState.Disabled)
+		if(Cursor.CursorState == CursorState.None || Cursor.CursorState == CursorState.Disabled)
 			Cursor.CursorState = CursorState.Open;
 		
 		// Check for Tandem food selection
@@ -499,7 +499,7 @@ public class Player : MonoBehaviour
 					else if(FoodBar.ContainsFood(food))
 					{
 						// Don't allow selecting food other player has placed on tandem if this is 1Player or Either mode
-						if(LevelManager.Instance.FoodSelectMode == FoodSelectMode.Player1 || LevelManager.Instance.FoodSelectMode == FoodSelectMode.Either)
+						if(LevelManager.Instance.FoodSelectMode == FoodSelectMode.Owner || LevelManager.Instance.FoodSelectMode == FoodSelectMode.Either)
 							abortHover = true;
 						// Only allow selecting food in shared bar if in Both or Tandem mode and other player is within Tandem radius
 						else if(LevelManager.Instance.FoodSelectMode == FoodSelectMode.Both || LevelManager.Instance.FoodSelectMode == FoodSelectMode.Tandem)

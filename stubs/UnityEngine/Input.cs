@@ -1,0 +1,44 @@
+// Stand-in for the Unity engine (headless, no rendering or sound): keyboard and mouse input fed by the host.
+namespace UnityEngine
+{
+	public static class Input
+	{
+		public static bool GetKey(KeyCode key)
+		{
+			return Engine.s_Keys.Contains(key);
+		}
+
+		public static bool GetKeyDown(KeyCode key)
+		{
+			return Engine.s_Keys.Contains(key);
+		}
+
+		public static bool GetMouseButtonDown(int button)
+		{
+			return button == 0 && Engine.s_Click;
+		}
+
+		public static Vector3 mousePosition { get { return Engine.MousePosition; } }
+	}
+
+	public enum KeyCode
+	{
+		None = 0,
+		Backspace = 8,
+		Tab = 9,
+		Return = 13,
+		Escape = 27,
+		Space = 32,
+		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+		Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
+		UpArrow = 273,
+		DownArrow = 274,
+		RightArrow = 275,
+		LeftArrow = 276,
+		RightShift = 303,
+		LeftShift = 304,
+		RightControl = 305,
+		LeftControl = 306
+	}
+}
