@@ -91,7 +91,7 @@ public abstract class GameTest : IDisposable
 	/// </summary>
 	protected void SkipIntro()
 	{
-		Play("key DownArrow", "wait 0.2");
+		Play("key DownArrow", "wait 0.5");
 	}
 
 	/// <summary>

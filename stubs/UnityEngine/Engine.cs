@@ -108,9 +108,11 @@ namespace UnityEngine
 					SendMessage(b, "Start");
 				}
 			}
+			// Only behaviours running when the updates begin get an Update in this frame.
+			behaviours.RemoveAll(b => b.m_Destroyed || !b.m_Started || !b.m_Enabled || !b.m_GameObject.m_ActiveInHierarchy);
 			foreach (MonoBehaviour b in behaviours)
 			{
-				if (!b.m_Destroyed && b.m_Started && b.m_Enabled && b.m_GameObject.m_ActiveInHierarchy)
+				if (!b.m_Destroyed && b.m_Enabled && b.m_GameObject.m_ActiveInHierarchy)
 					SendMessage(b, "Update");
 			}
 
