@@ -89,8 +89,11 @@ public class LevelTests : GameTest
 		Assert.Contains("Added food", Log);
 		Assert.Equal(3, Game.Alien.TiredLevel);
 		Assert.Same(Level1.Metabolize, Level1.CurrentStage);
+		Assert.True(Game.XRay.gameObject.activeSelf);
 		Digest();
+		Assert.False(Game.XRay.gameObject.activeSelf);
 		Assert.Same(Level1.FoodSelect, Level1.CurrentStage);
+		Assert.Equal(CursorState.Open, Game.Player1.Cursor.CursorState);
 		Feed(true);
 		Assert.Equal(2, Game.Alien.TiredLevel);
 		Digest();
