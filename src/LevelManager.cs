@@ -431,11 +431,12 @@ public class LevelManager : MonoBehaviour
         pos.Normalize();
         data.Position.Vector3 = pos;
 
+        Vector3 hipCenter = data.SkeletonPositions[NuiSkeletonPosition.HipCenter].Vector3;
         for (int i = 0; i < data.SkeletonPositions.Length; ++i)
         {
-            data.SkeletonPositions[i].X -= data.SkeletonPositions[NuiSkeletonPosition.HipCenter].X;
-            data.SkeletonPositions[i].Y -= data.SkeletonPositions[NuiSkeletonPosition.HipCenter].Y;
-            data.SkeletonPositions[i].Z -= data.SkeletonPositions[NuiSkeletonPosition.HipCenter].Z;
+            data.SkeletonPositions[i].X -= hipCenter.x;
+            data.SkeletonPositions[i].Y -= hipCenter.y;
+            data.SkeletonPositions[i].Z -= hipCenter.z;
         }
 
         int[] pairs = 

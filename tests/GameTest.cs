@@ -18,6 +18,7 @@ public abstract class GameTest : IDisposable
 
 	private readonly TextWriter m_Out = Console.Out;
 	private StringWriter m_Log = new StringWriter();
+	private string m_Frames;
 
 	protected LevelManager Game
 	{
@@ -57,13 +58,14 @@ public abstract class GameTest : IDisposable
 	/// </summary>
 	protected void Start(params string[] frames)
 	{
-		string path = null;
+		Dispose();
+		m_Frames = null;
 		if (frames.Length > 0)
 		{
-			path = Path.GetTempFileName();
-			File.WriteAllLines(path, frames);
+			m_Frames = Path.GetTempFileName();
+			File.WriteAllLines(m_Frames, frames);
 		}
-		Environment.SetEnvironmentVariable("CYLAVEL_KINECT_FRAMES", path);
+		Environment.SetEnvironmentVariable("CYLAVEL_KINECT_FRAMES", m_Frames);
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Console.SetOut(m_Log);
 		Probe.Awoken.Clear();
@@ -106,6 +108,10 @@ public abstract class GameTest : IDisposable
 	{
 		Console.SetOut(m_Out);
 		Environment.SetEnvironmentVariable("CYLAVEL_KINECT_FRAMES", null);
+		if (m_Frames != null)
+		{
+			File.Delete(m_Frames);
+		}
 	}
 
 	// Sensor skeletons ---------------------------------------------------------------------------
@@ -142,7 +148,7 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>
-	/// A standing body in slot 0 whose right hand is raised and held dx right of its shoulder.
+	/// A standing body whose right hand is raised and held dx right of its shoulder.
 	/// </summary>
 	protected static Vector3[] RightHandRaised(float dx)
 	{
