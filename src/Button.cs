@@ -19,14 +19,12 @@ public class Button : MonoBehaviour
 
 	private bool m_Visible;
 	private Rect m_Rect;
-	private Texture2D m_Background;
 	private float m_ShownTime;
 
 	public void Show(string text, Rect rect)
 	{
 		m_Visible = true;
 		m_Rect = rect;
-		m_Background = null;
 		m_ShownTime = Time.time;
 		Debug.Log("Button: " + text);
 	}
@@ -34,7 +32,6 @@ public class Button : MonoBehaviour
 	public void Show(string message, Texture2D background)
 	{
 		Show(message, new Rect(0, 0, Screen.width, Screen.height));
-		m_Background = background;
 	}
 
 	public void Hide()

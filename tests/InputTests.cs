@@ -5,7 +5,7 @@ using Xunit;
 public class InputTests : GameTest
 {
 	// The pause menu's buttons on a 1280 by 720 screen (README).
-	const string PlayLevel3 = "640 565", Easy = "470 455", MouseMode = "640 400", ReturnToGame = "640 345", QuitGame = "640 290";
+	const string PlayLevel3 = "640 565", Easy = "470 455", Hard = "810 455", MouseMode = "640 400", ReturnToGame = "640 345", QuitGame = "640 290";
 
 	[Fact]
 	public void TheMouseMovesPlayer1sCursorOrPlayer2sAfterKey2AndMTogglesMouseMode()
@@ -46,12 +46,14 @@ public class InputTests : GameTest
 		Play("mouse " + ReturnToGame, "click");
 		Assert.False(Game.Paused);
 		Assert.False(Game.Pause.transform.FindChild("UI_PauseBorder").gameObject.activeSelf);
+		Play("mouse " + Hard, "click");
+		Assert.Equal(Difficulty.Easy, Game.Difficulty);
 		Play("key Escape", "key Escape");
 		Assert.False(Game.Paused);
 
 		Play("key Escape", "mouse " + PlayLevel3, "click");
 		Assert.False(Game.Paused);
-		Assert.Same(Game.Level3, Game.CurrentLevel);
+		Assert.Same(Level3.LevelIntro, Level3.CurrentStage);
 
 		Play("key Escape", "mouse " + QuitGame, "click");
 		Assert.True(Engine.QuitRequested);

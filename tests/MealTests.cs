@@ -13,6 +13,7 @@ public class MealTests : GameTest
 		Play("key RightArrow", "key RightArrow", "key DownArrow", "wait 0.2");
 		Assert.Same(Level3.FoodSelect, Level3.CurrentStage);
 		Assert.False(Game.EatNow.ButtonEnabled);
+		Assert.False(Game.Alien.Mouth.activeInHierarchy);
 
 		Food first = Game.FoodBarLeft.CurrentFood;
 		Carry(LeftFood, Table);
