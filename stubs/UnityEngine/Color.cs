@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine (headless, no rendering or sound): colours.
-using System.Globalization;
-
 namespace UnityEngine
 {
 	public struct Color
@@ -23,7 +21,6 @@ namespace UnityEngine
 		}
 
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
-		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
 		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
 		public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
 		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
@@ -31,11 +28,6 @@ namespace UnityEngine
 		public static Color operator *(Color c, float f)
 		{
 			return new Color(c.r * f, c.g * f, c.b * f, c.a * f);
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 		}
 	}
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
 		public static float Acos(float f) { return (float)Math.Acos(f); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Min(float a, float b) { return a < b ? a : b; }
-		public static float Max(float a, float b) { return a > b ? a : b; }
 
 		public static float Clamp(float value, float min, float max)
 		{
@@ -30,11 +29,6 @@ namespace UnityEngine
 		public static float Clamp01(float value)
 		{
 			return value < 0f ? 0f : value > 1f ? 1f : value;
-		}
-
-		public static float Lerp(float a, float b, float t)
-		{
-			return a + (b - a) * Clamp01(t);
 		}
 	}
 }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (headless, no rendering or sound): rotations.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -44,19 +43,6 @@ namespace UnityEngine
 			if (n <= 0f)
 				return identity;
 			return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
-		}
-
-		// Degrees; applied z, then x, then y, as Unity does.
-		public static Quaternion Euler(float x, float y, float z)
-		{
-			return Axis(0f, 1f, 0f, y) * Axis(1f, 0f, 0f, x) * Axis(0f, 0f, 1f, z);
-		}
-
-		private static Quaternion Axis(float ax, float ay, float az, float degrees)
-		{
-			float h = degrees * Mathf.Deg2Rad * 0.5f;
-			float s = (float)Math.Sin(h);
-			return new Quaternion(ax * s, ay * s, az * s, (float)Math.Cos(h));
 		}
 
 		public static Quaternion LookRotation(Vector3 forward)
@@ -130,11 +116,6 @@ namespace UnityEngine
 			Quaternion q = new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
 			float n = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
 			return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 		}
 	}
 }

@@ -98,8 +98,6 @@ namespace UnityEngine
 			m_GameObject.RefreshActive();
 		}
 
-		public int childCount { get { return m_Children.Count; } }
-
 		public Transform GetChild(int index)
 		{
 			if (index < 0 || index >= m_Children.Count)
