@@ -8,7 +8,7 @@ public delegate void ButtonEventHandler(Button button);
 /// <summary>
 /// A labelled button at a rectangle in screen pixels from the bottom left, or the message box
 /// across the screen. A left click inside it while it is shown raises Click; a button shown in this
-/// frame is not yet under that click.
+/// frame is not yet under that click. A shown button prints its text, marked while Checked.
 /// </summary>
 public class Button : MonoBehaviour
 {
@@ -20,13 +20,16 @@ public class Button : MonoBehaviour
 	private bool m_Visible;
 	private Rect m_Rect;
 	private float m_ShownTime;
+	private string m_Text;
+	private bool m_ShownChecked;
 
 	public void Show(string text, Rect rect)
 	{
 		m_Visible = true;
 		m_Rect = rect;
 		m_ShownTime = Time.time;
-		Debug.Log("Button: " + text);
+		m_Text = text;
+		Print();
 	}
 
 	public void Show(string message, Texture2D background)
@@ -45,6 +48,16 @@ public class Button : MonoBehaviour
 		{
 			OnClick();
 		}
+		if (m_Visible && Checked != m_ShownChecked)
+		{
+			Print();
+		}
+	}
+
+	private void Print()
+	{
+		m_ShownChecked = Checked;
+		Debug.Log("Button: " + m_Text + (Checked ? " (checked)" : ""));
 	}
 
 	private void OnClick()

@@ -34,6 +34,9 @@ public class InputTests : GameTest
 		Assert.True(Game.Pause.transform.FindChild("UI_PauseBorder").gameObject.activeSelf);
 		Assert.Contains("Button: Quit Game", Log);
 		Assert.Same(Level1.LevelIntro, Level1.CurrentStage);
+		Assert.Contains("Button: Medium (checked)", Log);
+		Play("mouse " + Hard, "click");
+		Assert.Contains("Button: Hard (checked)", Log);
 
 		Play("mouse " + Easy, "click");
 		Assert.Equal(Difficulty.Easy, Game.Difficulty);
