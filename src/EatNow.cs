@@ -63,7 +63,7 @@ public class EatNow : MonoBehaviour
 		float t = Mathf.Abs(Mathf.Cos(Time.time * 1.0f / PulseTime));
 		t = PulseMin + t * (PulseMax - PulseMin);
 		Color color = m_ButtonColor * t;
-		color.a = 255.0f;
+		color.a = 1.0f;
 		gameObject.renderer.material.color = color;
 	}
 }

@@ -22,6 +22,7 @@ public class ExerciseDance : Exercise
 	
 	void OnEnable()
 	{
+		FirstPass = true;
 		Reset();
 	}
 	

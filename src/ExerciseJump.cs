@@ -15,6 +15,7 @@ public class ExerciseJump : Exercise
 	
 	void OnEnable()
 	{
+		FirstPass = true;
 		Reset();
 	}
 	
@@ -35,8 +36,8 @@ public class ExerciseJump : Exercise
 			// Example: 5 cm gives 0.05 up and 0.025 as the landing threshold.
 			float jumpHeight = CentimetersUp / 100f;
 			
-			// The baseline is set once and not reset, so later drift of the player changes what
-			// counts as a jump.
+			// The baseline is set once each time the exercise is enabled, so later drift of the
+			// player changes what counts as a jump.
 			if (FirstPass)
 			{
 				FirstPass = false;

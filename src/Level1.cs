@@ -236,7 +236,7 @@ public class Level1 : Level {
         }
         else if (stage == Metabolize) {
             // Check for end of level
-            if (FoodPairs.Length - m_AvailableFoodPairs.Count == NumPairsToCompleteLevel) {
+            if (FoodPairs.Length - m_AvailableFoodPairs.Count >= NumPairsToCompleteLevel) {
                 // Only a fully rested alien, tired level 0, wins; any other level loses.
                 CurrentStage = (LevelManager.Instance.Alien.TiredLevel == 0) ? LevelOuttro_Win : LevelOuttro_Lose;
             }

@@ -66,18 +66,26 @@ public class MyPlate : MonoBehaviour{
 		// a full serving.
 		if(((m_CurrentFruit + m_BaselineFruit) / Fruits) > PulseTolerance){
 			FruitMaterial.color = m_FruitColor * pulseValue;
+		}else{
+			FruitMaterial.color = m_FruitColor;
 		}
 		
 		if(((m_CurrentGrains + m_BaselineGrains) / Grains) > PulseTolerance){
 			GrainMaterial.color = m_GrainColor * pulseValue;
+		}else{
+			GrainMaterial.color = m_GrainColor;
 		}
 		
 		if(((m_CurrentVegetables + m_BaselineVegetables) / Vegetables) > PulseTolerance){
 			VegetableMaterial.color = m_VegetableColor * pulseValue;
+		}else{
+			VegetableMaterial.color = m_VegetableColor;
 		}
 		
 		if(((m_CurrentProtein + m_BaselineProtein) / Proteins) > PulseTolerance){
 			ProteinMaterial.color = m_ProteinColor * pulseValue;
+		}else{
+			ProteinMaterial.color = m_ProteinColor;
 		}
 	}
 

@@ -39,7 +39,7 @@ public class Player : MonoBehaviour
 		{
 			// This matches on the parent transform, since the hit collider is a child of the
 			// object being asked about.
-			if(h.transform.parent.transform == t)
+			if(h.transform.parent == t)
 				return true;
 		}
 		return false;

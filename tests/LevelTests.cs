@@ -100,6 +100,14 @@ public class LevelTests : GameTest
 		Assert.Same(Level1.LevelOuttro_Lose, Level1.CurrentStage);
 		Play("wait 3.2");
 		Assert.Same(Game.Level2, Game.CurrentLevel);
+
+		// Pairs skipped with the down arrow count as used, so the level still ends.
+		Start();
+		SkipIntro();
+		Play("key DownArrow", "key DownArrow", "wait 0.5");
+		Feed(true);
+		Digest();
+		Assert.Same(Level1.LevelOuttro_Lose, Level1.CurrentStage);
 	}
 
 	[Fact]
