@@ -172,16 +172,13 @@ public class Cursor : MonoBehaviour
 				// the offset sweeps from 0 to 0.5 over the remaining duration.
 				if (progress < 1.0f)
 				{
-		        	Vector2 offset = new Vector2(0.0f, 0.0f);
-					cursorPROGRESS.renderer.material.mainTextureOffset = offset;
+					cursorPROGRESS.renderer.material.mainTextureOffset = new Vector2(0.0f, 0.0f);
 					
-					Color color = new Color(1.0f, 1.0f, 1.0f, progress);
-					cursorPROGRESS.renderer.material.color = color;
+					cursorPROGRESS.renderer.material.color = new Color(1.0f, 1.0f, 1.0f, progress);
 				}
 		        else if (cursorPROGRESS.renderer.material.mainTextureOffset.x < 0.5f)
 				{
-					Color color = Color.white;
-					cursorPROGRESS.renderer.material.color = color;
+					cursorPROGRESS.renderer.material.color = Color.white;
 					
 					// Example: duration 2, fade 0.25, timer 1.125 gives progress 0.5 and offset
 					// 0.25. A duration at or below the fade time makes the divisor zero or
@@ -192,8 +189,7 @@ public class Cursor : MonoBehaviour
 						progress = 1.0f;
 					}
 					
-		        	Vector2 offset = new Vector2(progress * 0.5f, 0.0f);
-					cursorPROGRESS.renderer.material.mainTextureOffset = offset;
+					cursorPROGRESS.renderer.material.mainTextureOffset = new Vector2(progress * 0.5f, 0.0f);
 				}
 			}
 			
@@ -220,8 +216,7 @@ public class Cursor : MonoBehaviour
 					alpha = 0.0f;
 				}
 				
-				Color color = new Color(1.0f, 1.0f, 1.0f, alpha);
-				cursorPROGRESS.renderer.material.color = color;
+				cursorPROGRESS.renderer.material.color = new Color(1.0f, 1.0f, 1.0f, alpha);
 			}
 		}
 	}

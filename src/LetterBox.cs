@@ -7,7 +7,7 @@ public class LetterBox : MonoBehaviour {
     const float EPSILON = 0.01f;
 
     void Update() {
-        float windowRatio = (float)Screen.width / (float)Screen.height;
+        float windowRatio = (float)Screen.width / Screen.height;
         float targetRatio = 16.0f / 9.0f;
 
         // Narrower than 16:9 gives bars above and below; for example 1024x768 has a ratio of

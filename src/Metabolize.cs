@@ -282,8 +282,7 @@ public class Metabolize : Stage{
 				break;
 			}
 			tt = 1.0f - tt * tt;
-			Vector3 v = Vector3.Lerp(start, end, tt);
-			food.transform.position = v;
+			food.transform.position = Vector3.Lerp(start, end, tt);
 			yield return null;
 		}
 		

@@ -46,7 +46,7 @@ public class MyPlate : MonoBehaviour{
 		m_ProteinColor = ProteinMaterial.color;
 		
 		// Reset the plate
-		GameObject go = base.transform.Find("PlacementOFFSET/UI_MyPlate/UI_MyPlate_Chart").gameObject;
+		GameObject go = transform.Find("PlacementOFFSET/UI_MyPlate/UI_MyPlate_Chart").gameObject;
 		foreach(Material m in go.renderer.materials){
 			m.mainTextureOffset = Vector2.zero;
 		}
@@ -182,7 +182,7 @@ public class MyPlate : MonoBehaviour{
 	}
 
 	private IEnumerator AnimateMyPlate(float animTime){
-		GameObject go = base.transform.Find("PlacementOFFSET/UI_MyPlate/UI_MyPlate_Chart").gameObject;
+		GameObject go = transform.Find("PlacementOFFSET/UI_MyPlate/UI_MyPlate_Chart").gameObject;
 		
 		ServingDesc[] descs = new ServingDesc[]{
 			// The order you render the materials is the order they WILL be rendered
