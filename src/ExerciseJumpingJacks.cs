@@ -37,16 +37,16 @@ public class ExerciseJumpingJacks : Exercise
 	{
 		base.Update();
 		
-		// Get the angles between the upper legs.
+		// Get the angles between the legs.
 		if (Player.Skeleton.LeftAnkle != Vector3.zero && Player.Skeleton.RightAnkle != Vector3.zero && Player.Skeleton.LeftHip != Vector3.zero && Player.Skeleton.RightHip != Vector3.zero)
 		{
-			Vector3 leftUpperLeg = Vector3.Normalize(Player.Skeleton.LeftAnkle - Player.Skeleton.LeftHip);
-			Vector3 rightUpperLeg = Vector3.Normalize(Player.Skeleton.RightAnkle - Player.Skeleton.RightHip);
+			Vector3 leftLeg = Vector3.Normalize(Player.Skeleton.LeftAnkle - Player.Skeleton.LeftHip);
+			Vector3 rightLeg = Vector3.Normalize(Player.Skeleton.RightAnkle - Player.Skeleton.RightHip);
 			Vector3 hipVector = Vector3.Normalize(Player.Skeleton.RightHip - Player.Skeleton.LeftHip);
 			
 			// Ankle direction measured against the hip axis pointing outward on each side.
-			float leftDot = Vector3.Dot(leftUpperLeg, -hipVector);
-			float rightDot = Vector3.Dot(rightUpperLeg, hipVector);
+			float leftDot = Vector3.Dot(leftLeg, -hipVector);
+			float rightDot = Vector3.Dot(rightLeg, hipVector);
 			
 			// Clamp the dot to account for
 			// legs starting to go past the body.
