@@ -156,16 +156,6 @@ public abstract class GameTest : IDisposable
 		joints[11] = joints[8] + new Vector3(dx, 0, -0.3f);
 		return joints;
 	}
-
-	protected static string[] Repeat(string line, int count)
-	{
-		string[] lines = new string[count];
-		for (int i = 0; i < count; i++)
-		{
-			lines[i] = line;
-		}
-		return lines;
-	}
 }
 
 /// <summary>

@@ -11,9 +11,9 @@ public class KinectTests : GameTest
 	{
 		Vector3[] leftRaised = Standing();
 		leftRaised[7] = leftRaised[4] + new Vector3(-0.0625f, 0, -0.3f);
-		Start(Repeat(Body(0, RightHandRaised(0.0625f)), 10)
-			.Concat(Repeat(Body(0, RightHandRaised(0)), 20))
-			.Concat(Repeat(Body(0, leftRaised), 20))
+		Start(Enumerable.Repeat(Body(0, RightHandRaised(0.0625f)), 10)
+			.Concat(Enumerable.Repeat(Body(0, RightHandRaised(0)), 20))
+			.Concat(Enumerable.Repeat(Body(0, leftRaised), 20))
 			.Append(Body(0, leftRaised) + ";" + Body(3, Beside(Standing(), 1))).ToArray());
 		Assert.False(Game.MouseMode);
 		Assert.True(Game.Kinected);
@@ -45,7 +45,7 @@ public class KinectTests : GameTest
 		Vector3[] squat = Standing();
 		squat[13] = squat[12] + new Vector3(0, -0.35f, -0.3f);
 		squat[17] = squat[16] + new Vector3(0, -0.35f, -0.3f);
-		string[] cycle = Repeat(Body(0, Standing()), 15).Concat(Repeat(Body(0, squat), 15)).ToArray();
+		string[] cycle = Enumerable.Repeat(Body(0, Standing()), 15).Concat(Enumerable.Repeat(Body(0, squat), 15)).ToArray();
 		Start(Enumerable.Repeat(cycle, 20).SelectMany(lines => lines).ToArray());
 		Exercise squats = Level3.Metabolize.Exercises.OfType<ExerciseSquats>().First();
 		Level3.Metabolize.Exercises = new Exercise[] { squats };
@@ -95,9 +95,9 @@ public class KinectTests : GameTest
 		low[11] = low[8] + new Vector3(0.2f, -0.55f, -0.3f);
 		both[7] = both[4] + new Vector3(-0.0625f, 0, -0.3f);
 		string other = Body(0, Beside(Standing(), -1));
-		Start(Repeat(Body(1, low), 5)
-			.Concat(Repeat(Body(1, high), 10))
-			.Concat(Repeat(other + ";" + Body(1, both), 15))
+		Start(Enumerable.Repeat(Body(1, low), 5)
+			.Concat(Enumerable.Repeat(Body(1, high), 10))
+			.Concat(Enumerable.Repeat(other + ";" + Body(1, both), 15))
 			.Append(other).ToArray());
 
 		Play("wait 0.1");
